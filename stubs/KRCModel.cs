@@ -117,7 +117,6 @@ namespace BelneVel.KRCModel.Messages
         public MessageData(MessageTypes type, String source, Int32 number, String module, String key, String[] parameter)
         {
             Type = type;
-            Source = source;
             Number = number;
             Module = module;
             Key = key;
@@ -125,7 +124,6 @@ namespace BelneVel.KRCModel.Messages
         }
 
         public MessageTypes Type { get; private set; }
-        public String Source { get; private set; }
         public Int32 Number { get; private set; }
         public String Module { get; private set; }
         public String Key { get; private set; }
@@ -204,18 +202,14 @@ namespace BelneVel.KRCModel.LogBook
 
         public LogData(LogClasses logClass, LogTypes type, String source, UInt32 number, String module, String key, String[] parameter)
         {
-            LogClass = logClass;
             Type = type;
-            Source = source;
             Number = number;
             Module = module;
             Key = key;
             Parameter = parameter;
         }
 
-        public LogClasses LogClass { get; private set; }
         public LogTypes Type { get; private set; }
-        public String Source { get; private set; }
         public UInt32 Number { get; private set; }
         public String Module { get; private set; }
         public String Key { get; private set; }

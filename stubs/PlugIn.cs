@@ -23,10 +23,8 @@ namespace BelneVel.PlugIn
     {
         public PlugInPlacementAttribute(DispPlacement placement)
         {
-            Placement = placement;
         }
 
-        public DispPlacement Placement { get; private set; }
         public DispMode DisplayMode { get; set; }
         public CmdBarMode CommandBarMode { get; set; }
     }
@@ -36,10 +34,8 @@ namespace BelneVel.PlugIn
     {
         public PlugInQualityAttribute(PlugInRole role)
         {
-            Role = role;
         }
 
-        public PlugInRole Role { get; private set; }
         public PlugInLoadingType LoadingType { get; set; }
         public Boolean CanUnLoad { get; set; }
     }

@@ -37,7 +37,7 @@ namespace BelneVel.Reboot.Tests
         [Fact]
         public void NormalView_ShowsCurrentTypeWithRebootFixedOn()
         {
-            foreach (object[] parameter in new[] { null, new object[] { "10" } })
+            foreach (object[] parameter in new[] { null, new object[] { "21" } })
             {
                 using (Host host = new Host(PowerStartTypes.PowerHibernate, false, expert, parameter))
                 {
