@@ -617,8 +617,8 @@ namespace BelneVel.Reboot
         protected void OnAnswerShutdown(object sender, MessageEventArgs ea)
         {
 
-            // Answer 0 is the "Yes" button.
-            if (this.dialogShutDown.Answer == 0)
+            // Answer 0 is the "Yes" button of the dialog that was answered.
+            if (((DialogData)sender).Answer == 0)
             {
 
                 //   send info message 'please wait........'

@@ -226,6 +226,14 @@ namespace BelneVel.Reboot.Tests
                 Assert.False(host.Power.ShutDownCalled);
                 Assert.Empty(host.Model.Commands.Items);
             }
+            using (Host host = new Host(PowerStartTypes.PowerCold, true, user, 20))
+            {
+                // Each dialog's own answer counts, also when the soft key asked twice.
+                host.View.RunCommand(skShutDown);
+                host.View.RunCommand(skShutDown);
+                ((DialogData)host.Model.Messages.Items.First()).SetAnswer(0);
+                Assert.True(host.Power.ShutDownCalled);
+            }
         }
 
         [Fact]
