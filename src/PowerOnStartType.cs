@@ -428,9 +428,7 @@ namespace BelneVel.Reboot
         protected override bool ProcessDialogKey(System.Windows.Forms.Keys keyData)
         {
 
-            Keys key = keyData;
-
-            switch (key)
+            switch (keyData)
             {
                 case Keys.Up:         // cursor buttons to navigate through panels
                     return base.ProcessDialogKey(Keys.Shift | Keys.Tab);
